@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Tank function marker with no members of its own.
+/// </summary>
+public class FuncMissileAggro : iTankFunction {
+}

@@ -1,0 +1,48 @@
+using UnityEngine;
+using System.Security.Cryptography;
+using System;
+using I2.Loc.SimpleJSON;
+
+public class ServerBaseInfo : ServerCommon
+{
+	public delegate void OnResponse(bool success, JSONNode node);
+	public OnResponse onResponse;
+	
+	
+	void Start()
+	{
+		
+	}
+	
+	public void RequestBaseInfo(string uid)
+	{
+		if (Pairing) return;
+		UnityLog.log("ServerBaseInfo Start");
+		Func.ShowPreloader ("Login....", string.Empty);
+		
+		WWWForm www = new WWWForm();
+		www.AddField("uid", uid);
+		WWWLoad ("BaseInfo.php", www, JoinRespone);
+	}
+	
+	void JoinRespone(WWW www)
+	{		
+		Func.HidePreloader ();
+		UnityLog.log("ServerBaseInfo Finished");
+		if (www.error == null)
+		{
+			JSONNode N = JSON.Parse(www.text.Trim());									  
+			string result = (string)N["result"];	
+
+			if (result == "success" || result == "emptyinput")
+			{
+				if (onResponse != null) onResponse(true, N);
+			}
+			else
+			{	
+				if (onResponse != null) onResponse(false, N);
+				new MobileNativeMessage(string.Empty, I2.Loc.ScriptLocalization .Get(result));
+			}			
+		}
+	}
+}

@@ -1,0 +1,52 @@
+using UnityEngine;
+using System.Security.Cryptography;
+using System;
+using I2.Loc.SimpleJSON;
+
+public class ServerGameLogin : ServerCommon
+{
+	public delegate void OnResponse(bool success, JSONNode node);
+	public OnResponse onResponse;
+		
+	// Use this for initialization
+	void Start ()
+	{			
+	}
+	
+	public void ServerLogin(string uid, string version)
+	{		
+		if (Pairing) return;
+		UnityLog.log("ServerGameLogin Start");
+		Func.ShowPreloader ("Login...", string.Empty);
+
+		WWWForm www = new WWWForm();
+		www.AddField("uid", uid);
+		www.AddField("version", version);
+		
+		WWWLoad ("Login.php", www, JoinRespone);	
+	}	
+	
+	void OnDestroy()
+	{
+	}
+	
+	void JoinRespone(WWW www){		
+		Func.HidePreloader ();
+		UnityLog.log("ServerGameLogin Finished");
+		if (www.error == null)
+		{
+			JSONNode N = JSON.Parse(www.text.Trim());									  
+			string result = (string)N["result"];	
+
+			if (result == "success")
+			{
+				if (onResponse != null) onResponse(true, N);
+			}
+			else
+			{	
+				if (onResponse != null) onResponse(false, N);
+				new MobileNativeMessage(string.Empty, I2.Loc.ScriptLocalization.Get(result));
+			}			
+		}
+	}
+}

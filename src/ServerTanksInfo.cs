@@ -1,0 +1,45 @@
+using UnityEngine;
+using System.Security.Cryptography;
+using System;
+using I2.Loc.SimpleJSON;
+
+public class ServerTanksInfo : ServerCommon
+{
+	public delegate void OnResponse(bool success, JSONNode node);
+	public OnResponse onResponse;
+	
+	
+	void Start()
+	{
+		
+	}
+	
+	public void RequestTanks(string uid)
+	{
+		if (Pairing) return;
+		UnityLog.log("ServerTanksInfo Start");
+		Func.ShowPreloader ("Login.......", string.Empty);
+		
+		WWWForm www = new WWWForm();
+		www.AddField("uid", uid);
+		WWWLoad ("TanksInfo.php", www, JoinRespone);
+	}	
+	void JoinRespone(WWW www){		
+		Func.HidePreloader ();	
+		UnityLog.log("ServerTanksInfo Finished");
+		if (www.error == null)
+		{
+			JSONNode N = JSON.Parse(www.text.Trim());									  
+			string result = (string)N["result"];	
+
+			if (result == "success")
+			{
+				if (onResponse != null) onResponse(true, N);
+			}
+			else
+			{	
+				new MobileNativeMessage(string.Empty, I2.Loc.ScriptLocalization.Get(result));
+			}			
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SingletonEnsure : MonoBehaviour
+{
+    void Awake()
+    {
+        SingletonMonoBehaviour.Ensure();
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SmartGameInfoChecker : MonoBehaviour
+{
+    void Awake()
+    {
+        Debug.Log("GameInfo Versing : " + GameInfo.singleton.Version);
+    }
+}
