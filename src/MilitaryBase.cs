@@ -58,7 +58,7 @@ public class MilitaryBase : EntityWar {
 		hud.AddComponent<UIFollowTarget>().target = targetHUD;
 		
 		if(isEnemyBase) {
-			hp = SingletonMonoBehaviour <GameInfo>.singleton.stageAct[SingletonMonoBehaviour <GameInfo>.singleton.currentStageIndex].elEnemyBaseHP;
+			hp = SingletonMonoBehaviour <GameInfo>.singleton.stageAct[SingletonMonoBehaviour <GameInfo>.singleton.currentStageIndex - 1].elEnemyBaseHP;
 		} else {
 			hp = SingletonMonoBehaviour <GameInfo>.singleton.accoutBase[SingletonMonoBehaviour <AccountInfo>.singleton.baseHpLevel].elMaxHp;
 		}

@@ -29,11 +29,11 @@ public class ServerCommon : MonoBehaviour
     }
     protected string BasicIP()
     {
-        return "203.0.113.10";
+        return PlayerPrefs.GetString(Constants.KEY_SERVER_ADDRESS, "203.0.113.10");
     }
     protected string BasicURL()
     {
-        return "http://203.0.113.10/TankWarriors/";
+        return "http://" + BasicIP() + "/TankWarriors/";
     }
 
     public void WWWLoad(string PageName, WWWForm form, ResponeWWW responeTarget)

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public static class UnityLog
+{
+	public static void log(string message)
+	{
+		Debug.Log(message);
+	}
+}

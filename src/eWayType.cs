@@ -1,0 +1,6 @@
+public enum eWayType
+{
+	Center,
+	Left,
+	Right
+}
