@@ -6,9 +6,9 @@ public class MoveTankAI : MonoBehaviour
 	float maxSpeed = 25.0f;
 	float currentVelocity = 0.0f;
 	float rotationSpeed = 30.0f;
-	Transform spawnPoint;
-	GameObject bulletObject;
-	GameObject fireEffect;
+	public Transform spawnPoint;
+	public GameObject bulletObject;
+	public GameObject fireEffect;
 
 	float reboundTick;
 	Vector3 reboundPosition;
