@@ -93,13 +93,13 @@ public class CameraSmoothFollow2D : MonoBehaviour
         if (cameraFollowY)
         {
             float posY = Mathf.SmoothDamp(nowCameraPosition.y, cameraTarget.transform.position.y, ref velocity.y, smoothTime);
-            transform.position = new Vector3(nowCameraPosition.x, posY, nowCameraPosition.z);
+            transform.position = new Vector3(transform.position.x, posY, nowCameraPosition.z);
         }
 
         if (cameraFollowZ)
         {
             float posZ = Mathf.SmoothDamp(nowCameraPosition.z, cameraTarget.transform.position.z, ref velocity.z, smoothTime);
-            transform.position = new Vector3(nowCameraPosition.x, nowCameraPosition.y, posZ);
+            transform.position = new Vector3(transform.position.x, transform.position.y, posZ);
         }
 
         // The fixed cameraHeight applies only when y is not being followed.
