@@ -114,6 +114,7 @@ public class ButtonBomb : MonoBehaviour {
 
 		sprite.fillAmount = 0;
 		box.enabled = false;
+		onCool = false;
 		coolTimer.Restart ();
 		manager.OnChangeAirStartingPoint ();
 		sourceSiren = SoundManager.PlaySFX (clipSiren, true, 0f, 1f, 1f, Vector3.zero, null, SoundDuckingSetting.DuckAll, 0.5f, 1f);

@@ -28,6 +28,8 @@ public abstract class SceneTest : IDisposable
 		EngineLoop.Clear();
 		BattleTime.Resume();
 		SoundManager.sources.Clear();
+		SoundManager.MuteMusic(false);
+		SoundManager.MuteSFX(false);
 		Scene.SetServer("127.0.0.1:" + Server.Port);
 	}
 
