@@ -43,6 +43,20 @@ public abstract class SceneTest : IDisposable
 		return new GameObject(name ?? typeof(T).Name).AddComponent<T>();
 	}
 
+	protected static MedalManager Medals()
+	{
+		GameObject prefab = EngineLoop.Prefab("Medal");
+		MedalItem item = prefab.AddComponent<MedalItem>();
+		item.medalTitle = Scene.Child<UILabel>(prefab, "Title");
+		item.desc = Scene.Child<UILabel>(prefab, "Desc");
+		item.countText = Scene.Child<UILabel>(prefab, "Count");
+		item.button = Scene.Child<UIButton>(prefab, "Button");
+		MedalManager manager = Add<MedalManager>();
+		manager.itemPrefab = prefab;
+		manager.grid = Scene.Child<UIGrid>(manager.gameObject, "Grid");
+		return manager;
+	}
+
 	protected static string NewAccount()
 	{
 		string uid = null;

@@ -267,15 +267,7 @@ public class ServerTests : SceneTest
 	{
 		string uid = NewAccount();
 		Unlock(uid, 0, 1, 2);
-		GameObject prefab = EngineLoop.Prefab("Medal");
-		MedalItem item = prefab.AddComponent<MedalItem>();
-		item.medalTitle = Scene.Child<UILabel>(prefab, "Title");
-		item.desc = Scene.Child<UILabel>(prefab, "Desc");
-		item.countText = Scene.Child<UILabel>(prefab, "Count");
-		item.button = Scene.Child<UIButton>(prefab, "Button");
-		MedalManager manager = Add<MedalManager>();
-		manager.itemPrefab = prefab;
-		manager.grid = Scene.Child<UIGrid>(manager.gameObject, "Grid");
+		MedalManager manager = Medals();
 		ServerMedalReward reward = Add<ServerMedalReward>();
 		reward.manager = manager;
 		EngineLoop.Step(Scene.Frame);

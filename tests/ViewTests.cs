@@ -248,15 +248,7 @@ public class ViewTests : SceneTest
 		medals[0].elCurrentQuantity = 2;
 		medals[1].clear = (int)GameInfo.EN_STATE_MEDAL.NON_COMPLETE;
 		medals[2].clear = (int)GameInfo.EN_STATE_MEDAL.COMPLETE;
-		GameObject prefab = EngineLoop.Prefab("MedalItem");
-		MedalItem template = prefab.AddComponent<MedalItem>();
-		template.medalTitle = Scene.Child<UILabel>(prefab, "Title");
-		template.desc = Scene.Child<UILabel>(prefab, "Desc");
-		template.countText = Scene.Child<UILabel>(prefab, "Count");
-		template.button = Scene.Child<UIButton>(prefab, "Button");
-		MedalManager manager = Add<MedalManager>();
-		manager.itemPrefab = prefab;
-		manager.grid = Scene.Child<UIGrid>(manager.gameObject, "Grid");
+		MedalManager manager = Medals();
 		EngineLoop.Step(Scene.Frame);
 
 		MedalItem[] items = manager.grid.gameObject.GetComponentsInChildren<MedalItem>();
