@@ -282,13 +282,19 @@ public class ViewTests : SceneTest
 		byte later = label.geometryCols[0].a;
 		Assert.True(0 < early && early < later && later < 255);
 		Scene.Run(1f);
-		Assert.Equal(16, label.geometryVerts.size);
 		Assert.Equal(255, label.geometryCols[15].a);
+		label.text = "GO GO GO!";
+		EngineLoop.Step(Scene.Frame);
+		label.MarkAsChanged();
+		EngineLoop.Step(Scene.Frame);
+		Assert.Equal(28, label.geometryVerts.size);
 
 		label.AnimationManager.PlayAnimation(0f, 0);
 		Scene.Run(0.5f);
 		label.SetText("WIN");
 		Scene.Run(0.2f);
+		label.MarkAsChanged();
+		Assert.Empty(Logged(() => EngineLoop.Step(Scene.Frame)));
 		Assert.Equal(12, label.geometryVerts.size);
 		Assert.Equal(255, label.geometryCols[0].a);
 	}

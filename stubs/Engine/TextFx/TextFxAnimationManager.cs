@@ -12,6 +12,7 @@ namespace TextFx
 		TextFxAnimationManager AnimationManager { get; }
 		GameObject GameObject { get; }
 		string Text { get; }
+		void UpdateTextFxMesh(Vector3[] verts, Color[] cols);
 	}
 
 	public class TextFxAnimationManager
@@ -28,6 +29,7 @@ namespace TextFx
 		Vector3[] mVerts = new Vector3[0];
 		Color[] mCols = new Color[0];
 		float mDelay, mTime;
+		TextFxAnimationInterface mOwner;
 
 		public TextFxAnimationManager(int[] order) { ResetAnimation(); }
 
@@ -35,7 +37,7 @@ namespace TextFx
 		public Vector3[] MeshVerts { get; private set; }
 		public Color[] MeshColours { get; private set; }
 
-		public void SetParentObjectReferences(GameObject go, Transform t, TextFxAnimationInterface owner) { }
+		public void SetParentObjectReferences(GameObject go, Transform t, TextFxAnimationInterface owner) { mOwner = owner; }
 		public void OnStart() { }
 
 		public void UpdateText(string text, GuiTextDataHandler handler, bool forceAllVerts)
@@ -48,6 +50,7 @@ namespace TextFx
 				mCols[i] = handler.GetVertColour(i);
 			}
 			SetFrame(Playing ? Progress() : 1f);
+			if (!Playing) mOwner.UpdateTextFxMesh(MeshVerts, MeshColours);
 		}
 
 		public void PlayAnimation(float delay, int index)
