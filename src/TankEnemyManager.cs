@@ -28,7 +28,7 @@ public class TankEnemyManager : MonoBehaviour {
 
 	bool CreateTank(eTankKind kind, int level, SWS.PathManager line) {
 		eWayType wayType = AutoTankFactory.Lines[AutoTankFactory.currentIndexLine].wayType;
-		if(!factory.InsertProductionEnemy(kind, level, line, "iTankMovingStyle", wayType)) return false;
+		if(line == null || !factory.InsertProductionEnemy(kind, level, line, "iTankMovingStyle", wayType)) return false;
 
 		AutoTankFactory.CreateEnemy(wayType);
 		return true;

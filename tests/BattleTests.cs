@@ -85,6 +85,17 @@ public class BattleTests : SceneTest
 	public void TheEnemyBuysEachUnlockedKindOnceOnLanesCenterLeftRight()
 	{
 		Battle b = Build(0, 1, 2);
+		Collider busy = Add<BoxCollider>();
+		busy.tag = "Enemy";
+		for (int i = 0; i < 3; i++)
+		{
+			b.enemyManager.leftLine.Sorties.Add(Add<SortieLine>());
+			b.enemyManager.leftLine.Sorties[i].tag = "Enemy";
+			b.enemyManager.leftLine.Sorties[i].gameObject.SendMessage("OnTriggerEnter", busy);
+		}
+		Scene.Run(3f);
+		Assert.Equal((1, 1), (b.factory.tankEnemyRepository.GetList().Count, AutoTankFactory.currentIndexLine));
+		b.enemyManager.leftLine.Sorties.Clear();
 		Assert.True(Scene.WaitFor(() => b.factory.tankEnemyRepository.GetList().Count == 3));
 		List<TankBasic> enemies = Enemies(b);
 		Assert.Equal(new[] { eWayType.Center, eWayType.Left, eWayType.Right }, enemies.Select(t => t.parts.wayType));
