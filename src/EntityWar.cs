@@ -149,12 +149,10 @@ public class EntityWar : MonoBehaviour {
 	public void CleanupStat() {
 		float attack = 0;
 		foreach(Ability temp in abilities) {
-			// These factors are added to the base value without being multiplied by it, unlike in
-			// AddBuff.
 			attack += temp.AttackBuff ();
 			attack += temp.AttackDebuff ();
 		}
-		Attack = parts.TankData.elAttack + attack;
+		Attack = parts.TankData.elAttack + parts.TankData.elAttack * attack;
 	}
 
 

@@ -243,9 +243,11 @@ public class BattleTests : SceneTest
 		Assert.Equal(new[] { 24f, 1.2f, 6f, 2.4f, 12f }, Stats(tank));
 		abilities.Skip(1).ToList().ForEach(tank.RemoveBuff);
 		Assert.Equal(new[] { 24f, 1.5f, 5f, 3f, 10f }, Stats(tank));
+		abilities[1].kind = eTankKind.AttackBuff;
+		tank.AddBuff(abilities[1]);
 		Object.Destroy(abilities[0]);
 		Scene.Run(0.1f);
-		Assert.Equal(20f, tank.Attack);
+		Assert.Equal(24f, tank.Attack, 3);
 	}
 
 	static float[] Stats(EntityWar e)
