@@ -118,7 +118,7 @@ public class MoveTankAI : MonoBehaviour
 				if (Time.time - reboundTick > (6-reboundPaceIdx) * 0.02f)
 				{
 					reboundTick = Time.time;
-					Vector3 p = reboundPosition + gameObject.transform.TransformDirection(spawnPoint.forward).normalized * (reboundPaceIdx%2==1?1:-1) * distance * 0.005f;
+					Vector3 p = reboundPosition + spawnPoint.forward.normalized * (reboundPaceIdx%2==1?1:-1) * distance * 0.005f;
 					gameObject.transform.position = p;
 					reboundPaceIdx --;
 				}

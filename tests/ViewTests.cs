@@ -142,8 +142,10 @@ public class ViewTests : SceneTest
 		Assert.Equal(new Vector3(0f, 0f, 2f), GameObject.FindWithTag("Fire").transform.position);
 		Assert.Equal(new Vector3(0f, 0f, 2f), GameObject.FindWithTag("Bullet").transform.position);
 
+		tank.transform.Rotate(new Vector3(0f, -42f, 0f));
 		EngineLoop.Step(Scene.Frame);
-		Assert.NotEqual(0f, tank.transform.position.z);
+		Assert.Equal(tank.spawnPoint.forward.x, tank.transform.position.normalized.x, 3);
+		Assert.Equal(tank.spawnPoint.forward.z, tank.transform.position.normalized.z, 3);
 		Scene.Run(1f);
 		Assert.Equal(Vector3.zero, tank.transform.position);
 	}
