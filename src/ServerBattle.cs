@@ -105,8 +105,14 @@ public class ServerBattle : ServerCommon
 			}
 			else
 			{	
+				clear = -1;
 				if (onResponse != null) onResponse(N);
 			}			
+		}
+		else
+		{
+			clear = -1;
+			ActiveButtons ();
 		}
 	}
 		

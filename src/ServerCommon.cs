@@ -84,7 +84,7 @@ public class ServerCommon : MonoBehaviour
 
         if (error)
         {
-            Wopen = null;
+            responeTarget(Wopen);
         }
         else
         {

@@ -300,6 +300,15 @@ public class ServerTests : SceneTest
 		Done(server);
 		Assert.Equal(7UL, account.gold);
 		Assert.True(server.buttons[0].isEnabled);
+		account.uid = "0";
+		foreach (string address in new[] { "127.0.0.1:" + Server.Port, "127.0.0.1:1" })
+		{
+			Scene.SetServer(address);
+			server.buttons[0].isEnabled = false;
+			server.StageClear();
+			Done(server);
+			Assert.Equal((7UL, true), (account.gold, server.buttons[0].isEnabled));
+		}
 	}
 
 	[Fact]
@@ -365,23 +374,24 @@ public class ServerTests : SceneTest
 	}
 
 	[Fact]
-	public void WithNoServerTheErrorIsLoggedAndTheComponentIsFreeAgain()
+	public void WithNoServerTheErrorIsLoggedShownAndToldAndTheComponentIsFreeAgain()
 	{
 		string uid = NewAccount();
-		ServerGameLogin login = Add<ServerGameLogin>();
-		int answers = 0;
-		login.onResponse = (success, node) => answers++;
+		ServerBaseInfo info = Add<ServerBaseInfo>();
+		List<bool> got = new List<bool>();
+		info.onResponse = (success, node) => got.Add(success);
 		Scene.SetServer("127.0.0.1:1");
 		string log = Logged(() =>
 		{
-			login.ServerLogin(uid, "1.0.0");
-			Done(login);
+			info.RequestBaseInfo(uid);
+			Done(info);
 		});
 		Assert.Contains("Error: ", log);
-		Assert.Equal(0, answers);
+		Assert.Equal((false, false), (got.Single(), MobileNativePreloader.visible));
+		Assert.Contains("Error: " + MobileNativeMessage.lastMessage + " : ", log);
 		Scene.SetServer("127.0.0.1:" + Server.Port);
-		login.ServerLogin(uid, "1.0.0");
-		Done(login);
-		Assert.Equal(1, answers);
+		info.RequestBaseInfo(uid);
+		Done(info);
+		Assert.Equal(new[] { false, true }, got);
 	}
 }
