@@ -33,5 +33,9 @@ public class ServerBaseLevelUp : ServerCommon
 			
 			if (onResponse != null) onResponse(result, N);
 		}
+		else
+		{
+			if (onResponse != null) onResponse(www.error, null);
+		}
 	}
 }

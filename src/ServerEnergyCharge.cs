@@ -39,5 +39,9 @@ public class ServerEnergyCharge : ServerCommon
 				if (onResponse != null) onResponse(false, 0, result);
 			}			
 		}
+		else
+		{
+			if (onResponse != null) onResponse(false, 0, www.error);
+		}
 	}
 }

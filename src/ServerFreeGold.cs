@@ -44,5 +44,9 @@ public class ServerFreeGold : ServerCommon
 				}
 			}
 		}
+		else
+		{
+			new MobileNativeMessage("Error", www.error);
+		}
 	}
 }

@@ -88,6 +88,11 @@ public class ServerGameRetry : ServerCommon
 				new MobileNativeMessage(string.Empty, I2.Loc.ScriptLocalization .Get(result));
 			}			
 		}
+		else
+		{
+			if (onResponse != null) onResponse(false);
+			new MobileNativeMessage(string.Empty, www.error);
+		}
 	}
 	
 	void OnGameRetry(bool success)

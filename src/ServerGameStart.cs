@@ -49,5 +49,9 @@ public class ServerGameStart : ServerCommon
 				new MobileNativeMessage(string.Empty, I2.Loc.ScriptLocalization.Get(result));
 			}			
 		}
+		else
+		{
+			new MobileNativeMessage(string.Empty, www.error);
+		}
 	}
 }

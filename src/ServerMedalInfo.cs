@@ -68,5 +68,9 @@ public class ServerMedalInfo : ServerCommon
                 new MobileNativeMessage(string.Empty, I2.Loc.ScriptLocalization.Get(result));
             }
         }
+        else
+        {
+            new MobileNativeMessage(string.Empty, www.error);
+        }
     }
 }

@@ -55,5 +55,9 @@ public class ServerMedalReward : ServerCommon
                 new MobileNativeMessage(string.Empty, I2.Loc.ScriptLocalization.Get(result));
             }
         }
+        else
+        {
+            new MobileNativeMessage(string.Empty, www.error);
+        }
     }
 }

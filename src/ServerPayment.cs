@@ -60,5 +60,10 @@ public class ServerPayment : ServerCommon
 				}
 			}
 		}
+		else if(onResponse != null)
+		{
+			onResponse(false);
+			new MobileNativeMessage("", www.error);
+		}
 	}
 }

@@ -42,5 +42,9 @@ public class ServerProcAD : ServerCommon
                     onResponse.Invoke(false, 0);
             }
 		}
+		else if(onResponse != null)
+		{
+			onResponse.Invoke(false, 0);
+		}
 	}
 }

@@ -43,5 +43,10 @@ public class ServerSkillInfo : ServerCommon
 				new MobileNativeMessage(string.Empty, I2.Loc.ScriptLocalization.Get(result));
 			}			
 		}
+		else
+		{
+			if (onResponse != null) onResponse(false, null);
+			new MobileNativeMessage(string.Empty, www.error);
+		}
 	}
 }

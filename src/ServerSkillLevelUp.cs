@@ -43,5 +43,9 @@ public class ServerSkillLevelUp : ServerCommon
                 onResponse(result, c_node);
             }
         }
+        else if(onResponse != null)
+        {
+            onResponse(www.error, null);
+        }
 	}
 }

@@ -67,6 +67,10 @@ public class ServerTankLevelUp : ServerCommon
 				}
 			}
 		}
+		else
+		{
+			new MobileNativeMessage("", www.error);
+		}
 	}
 	
     private void OnMessageClose(string result)

@@ -38,8 +38,14 @@ public class ServerTanksInfo : ServerCommon
 			}
 			else
 			{	
+				if (onResponse != null) onResponse(false, N);
 				new MobileNativeMessage(string.Empty, I2.Loc.ScriptLocalization.Get(result));
 			}			
+		}
+		else
+		{
+			if (onResponse != null) onResponse(false, null);
+			new MobileNativeMessage(string.Empty, www.error);
 		}
 	}
 }
