@@ -15,12 +15,9 @@ public class DetectFront : MonoBehaviour {
 
 	void OnCollisionEnter(Collision collisionInfo) {
 		int layer = collisionInfo.gameObject.layer;
-		// Any approved layer that differs from the hit layer rejects the hit, so with two or more
-		// distinct entries every hit is rejected; an empty list rejects nothing.
-		foreach(var ll in approveLayer) {
-			if(ll != layer) {
-				return;
-			}
+		// A hit on a layer missing from approveLayer is rejected; an empty list rejects nothing.
+		if(approveLayer.Count > 0 && !approveLayer.Contains(layer)) {
+			return;
 		}
 
 		if(parentLayer == layer) {

@@ -290,6 +290,9 @@ public class BattleTests : SceneTest
 		Assert.Equal(new[] { ally }, front.collisionList);
 		front.gameObject.SendMessage("OnCollisionExit", new Collision(ally));
 		Assert.Empty(front.collisionList);
+		front.approveLayer.AddRange(new[] { LayerMask.NameToLayer("Missile"), tank.layer });
+		front.gameObject.SendMessage("OnCollisionEnter", new Collision(ally));
+		Assert.Equal(new[] { ally }, front.collisionList);
 	}
 
 	[Fact]
