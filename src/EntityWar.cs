@@ -148,11 +148,20 @@ public class EntityWar : MonoBehaviour {
 	// 어빌리티가 충전된후, 버프받던 어빌리티가 디스트로이 되면, 스텟에 다시 적용해야한다.
 	public void CleanupStat() {
 		float attack = 0;
+		float cooltime = 0, defense = 0, speed = 0, range = 0;
 		foreach(Ability temp in abilities) {
 			attack += temp.AttackBuff ();
 			attack += temp.AttackDebuff ();
+			cooltime += temp.CooltimeBuff () + temp.CooltimeDebuff ();
+			defense += temp.DefenseBuff () + temp.DefenseDebuff ();
+			speed += temp.MoveBuff () + temp.MoveDebuff ();
+			range += temp.RangeBuff () + temp.RangeDebuff ();
 		}
 		Attack = parts.TankData.elAttack + parts.TankData.elAttack * attack;
+		Cooltime = parts.TankData.elCooltime + parts.TankData.elCooltime * cooltime;
+		Defense = parts.TankData.elDefense + parts.TankData.elDefense * defense;
+		Speed = parts.TankData.elSpeed + parts.TankData.elSpeed * speed;
+		Range = parts.TankData.elRange + parts.TankData.elRange * range;
 	}
 
 

@@ -245,9 +245,11 @@ public class BattleTests : SceneTest
 		Assert.Equal(new[] { 24f, 1.5f, 5f, 3f, 10f }, Stats(tank));
 		abilities[1].kind = eTankKind.AttackBuff;
 		tank.AddBuff(abilities[1]);
+		tank.AddBuff(abilities[2]);
 		Object.Destroy(abilities[0]);
+		Object.Destroy(abilities[2]);
 		Scene.Run(0.1f);
-		Assert.Equal(24f, tank.Attack, 3);
+		Assert.Equal(new[] { 24f, 1.5f, 5f, 3f, 10f }, Stats(tank));
 	}
 
 	static float[] Stats(EntityWar e)
