@@ -28,10 +28,9 @@ public class EntityWar : MonoBehaviour {
 	public RemoveEffect onRemoveEffect;
 
 	public float Attack {
-		get{ return mAttack;}
+		get{ return mAttack > 0 ? mAttack : 0;}
 		protected set{
 			mAttack = value;
-			if(mAttack <= 0) {	mAttack = 0;}
 		}
 	}
 	public float Defense {
@@ -95,9 +94,8 @@ public class EntityWar : MonoBehaviour {
 		}
 
 		// NOTE - 2015.07.12, 공격력 버프 추가
-		Attack += parts.TankData.elAttack * ability_.AttackBuff ();
-		// Attack never drops below 0, so a later removal can leave it lower than before the buff.
-		Attack += parts.TankData.elAttack * ability_.AttackDebuff ();
+		mAttack += parts.TankData.elAttack * ability_.AttackBuff ();
+		mAttack += parts.TankData.elAttack * ability_.AttackDebuff ();
 
 		// NOTE - 2015.07.12, 쿨타임 버프 추가
 		Cooltime += parts.TankData.elCooltime  * ability_.CooltimeBuff();
@@ -125,8 +123,8 @@ public class EntityWar : MonoBehaviour {
 		}
 
 		// NOTE - 2015.07.12, 공격력 버프 제거
-		Attack -= parts.TankData.elAttack * ability_.AttackBuff ();
-		Attack -= parts.TankData.elAttack * ability_.AttackDebuff ();
+		mAttack -= parts.TankData.elAttack * ability_.AttackBuff ();
+		mAttack -= parts.TankData.elAttack * ability_.AttackDebuff ();
 
 		// NOTE - 2015.07.12, 쿨타임 버프 제거
 		Cooltime -= parts.TankData.elCooltime  * ability_.CooltimeBuff();
