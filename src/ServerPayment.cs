@@ -49,7 +49,7 @@ public class ServerPayment : ServerCommon
 			{
 				if (result == "success")
 				{
-					uint money = uint.Parse(c_node["money"]);
+					ulong money = ulong.Parse(c_node["money"]);
 					AccountInfo.singleton.gold = money;
 					onResponse(true);
 				}

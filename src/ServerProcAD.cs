@@ -35,7 +35,7 @@ public class ServerProcAD : ServerCommon
             {
                 if (result == "success")
                 {
-                    uint money = uint.Parse(c_node["money"]);
+                    ulong money = ulong.Parse(c_node["money"]);
                     onResponse.Invoke(true, money);
                 }
                 else
