@@ -61,6 +61,7 @@ public class ServerMedalInfo : ServerCommon
             if (result == "success")
             {
                 I2.Loc.SimpleJSON.JSONNode l_node = c_node["MedalList"];
+                medalRefresh = true;
                 ResponseMedal(l_node);
             }
             else
