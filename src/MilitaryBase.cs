@@ -106,7 +106,7 @@ public class MilitaryBase : EntityWar {
 
 	// NOTE - 2015.07.07, 부딪치는 무기에 따라서 공격력을 평가.
 	public void OnColliderMissileMessage(float damage) {
-		if(mText == null) {
+		if(mText == null || hp < 1f) {
 			return;
 		}
 
@@ -115,8 +115,7 @@ public class MilitaryBase : EntityWar {
 		hp += damage;
 		UpdateSlider();
 		
-		// Below 1 HP the base counts as destroyed and the stage ends for this tag; repeated hits
-		// will call this again.
+		// Below 1 HP the base counts as destroyed and the stage ends for this tag.
 		if(hp < 1f) {
 			hp = 0;
 			UpdateSlider();
