@@ -173,7 +173,7 @@ public static class Program
 
 		bool answered = false;
 		ServerCreateAccount join = server.AddComponent<ServerCreateAccount>();
-		join.onResponse = (success, node) => { answered = success; account.uid = node["uid"]; };
+		join.onResponse = (success, node) => { answered = success; if (success) account.uid = node["uid"]; };
 		join.ServerLogin("example-device", "guest", string.Empty);
 		if (!Scene.WaitFor(() => answered)) return Fail("no answer to Join from " + address);
 
