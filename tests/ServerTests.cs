@@ -386,7 +386,6 @@ public class ServerTests : SceneTest
 			info.RequestBaseInfo(uid);
 			Done(info);
 		});
-		Assert.Contains("Error: ", log);
 		Assert.Equal((false, false), (got.Single(), MobileNativePreloader.visible));
 		Assert.Contains("Error: " + MobileNativeMessage.lastMessage + " : ", log);
 		Scene.SetServer("127.0.0.1:" + Server.Port);
