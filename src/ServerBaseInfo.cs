@@ -32,7 +32,7 @@ public class ServerBaseInfo : ServerCommon
 		if (www.error == null)
 		{
 			JSONNode N = JSON.Parse(www.text.Trim());									  
-			string result = (string)N["result"];	
+			string result = N["result"];	
 
 			if (result == "success" || result == "emptyinput")
 			{

@@ -29,7 +29,7 @@ public class ServerBaseLevelUp : ServerCommon
 		if (www.error == null)
 		{
 			JSONNode N = JSON.Parse(www.text.Trim());									  
-			string result = (string)N["result"];	
+			string result = N["result"];	
 			
 			if (onResponse != null) onResponse(result, N);
 		}

@@ -30,11 +30,11 @@ public class ServerBattle : ServerCommon
 		}
 		else if (clear == 1) // clear =1 when game is clear
 		{
-			SingletonMonoBehaviour<AccountInfo>.singleton.accountLevel = Int32.Parse ((string)inStream["level"]) - 1;
-			SingletonMonoBehaviour<AccountInfo>.singleton.exp = UInt32.Parse((string)inStream["exp"]);
-			SingletonMonoBehaviour<AccountInfo>.singleton.gold = UInt64.Parse((string)inStream["money"]);
-			SingletonMonoBehaviour<AccountInfo>.singleton.energy = Int32.Parse((string)inStream["currenergy"]);
-			SingletonMonoBehaviour<AccountInfo>.singleton.timeEnergy = Int32.Parse((string)inStream["timeenergy"]);
+			SingletonMonoBehaviour<AccountInfo>.singleton.accountLevel = Int32.Parse (inStream["level"]) - 1;
+			SingletonMonoBehaviour<AccountInfo>.singleton.exp = UInt32.Parse(inStream["exp"]);
+			SingletonMonoBehaviour<AccountInfo>.singleton.gold = UInt64.Parse(inStream["money"]);
+			SingletonMonoBehaviour<AccountInfo>.singleton.energy = Int32.Parse(inStream["currenergy"]);
+			SingletonMonoBehaviour<AccountInfo>.singleton.timeEnergy = Int32.Parse(inStream["timeenergy"]);
 			SingletonMonoBehaviour<AccountInfo>.singleton.UpdateTankByLevel();
 		}
 		else
@@ -97,7 +97,7 @@ public class ServerBattle : ServerCommon
 		if (www.error == null)
 		{
 			JSONNode N = JSON.Parse(www.text.Trim());									  
-			string result = (string)N["result"];	
+			string result = N["result"];	
 
 			if (result == "success")
 			{

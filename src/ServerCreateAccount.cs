@@ -35,7 +35,7 @@ public class ServerCreateAccount : ServerCommon
 		{
 			JSONNode N = JSON.Parse(www.text.Trim());	    
 			
-			string result = (string)N["result"];	
+			string result = N["result"];	
 
 			if (result == "success" || result == "duplication")
 			{

@@ -27,11 +27,11 @@ public class ServerEnergyCharge : ServerCommon
 		if (www.error == null)
 		{
 			JSONNode N = JSON.Parse(www.text.Trim());									  
-			string result = (string)N["result"];	
+			string result = N["result"];	
 
 			if (result == "success")
 			{				
-				ulong gold = System.UInt64.Parse((string)N["money"]);					
+				ulong gold = System.UInt64.Parse(N["money"]);					
 				if (onResponse != null) onResponse(true, gold, result);
 			}
 			else

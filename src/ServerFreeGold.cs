@@ -28,14 +28,14 @@ public class ServerFreeGold : ServerCommon
 		if (www.error == null)
 		{
 			JSONNode N = JSON.Parse(www.text.Trim());			
-			string result = (string)N["result"];	
+			string result = N["result"];	
 
 			if (onResponse != null)
 			{
 				if (result == "success")
 				{
-					ulong money = System.UInt64.Parse((string)N["money"]);
-					int time = System.Int32.Parse((string)N["remainfreecointime"]);					
+					ulong money = System.UInt64.Parse(N["money"]);
+					int time = System.Int32.Parse(N["remainfreecointime"]);					
 					onResponse(true, money, time);
 				}
 				else

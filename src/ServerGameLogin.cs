@@ -36,7 +36,7 @@ public class ServerGameLogin : ServerCommon
 		if (www.error == null)
 		{
 			JSONNode N = JSON.Parse(www.text.Trim());									  
-			string result = (string)N["result"];	
+			string result = N["result"];	
 
 			if (result == "success")
 			{

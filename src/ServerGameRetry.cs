@@ -75,7 +75,7 @@ public class ServerGameRetry : ServerCommon
 		if (www.error == null)
 		{
 			JSONNode N = JSON.Parse(www.text.Trim());									  
-			string result = (string)N["result"];	
+			string result = N["result"];	
 			
 			if (result == "success")
 			{				

@@ -34,7 +34,7 @@ public class ServerGameStart : ServerCommon
 		if (www.error == null)
 		{
 			JSONNode N = JSON.Parse(www.text.Trim());									  
-			string result = (string)N["result"];	
+			string result = N["result"];	
 
 			if (result == "success")
 			{				
