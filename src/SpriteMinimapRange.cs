@@ -22,8 +22,7 @@ public class SpriteMinimapRange : MonoBehaviour
 		
 		if (UIMiniMap.instance.target)
 		{
-			float x = UIMiniMap.instance.target.position.x;
-			float y = ((int)NJGMap.instance.orientation == 0) ? UIMiniMap.instance.target.position.z :  UIMiniMap.instance.target.position.y;
+			float y = (NJGMap.instance.orientation == NJGMap.Orientation.XZDefault) ? UIMiniMap.instance.target.position.z :  UIMiniMap.instance.target.position.y;
 			mPosition.y = excessValue (y);
 			transform.localPosition = mPosition;
 		}
@@ -40,8 +39,7 @@ public class SpriteMinimapRange : MonoBehaviour
 		{
 			locaked = true;
 			float x = y/yMax;
-		    float yBoud = yMaxOverlay;
-			return yBoud * x;
+			return yMaxOverlay * x;
 		}
 	}
 }
