@@ -45,9 +45,9 @@ public class MilitaryBase : EntityWar {
 		}
 
 		if(manager == null) {
-			GameObject gameObject = GameObject.FindWithTag("TankManager");
-			if(gameObject != null) {
-				manager = gameObject.GetComponent<TankManager>();
+			GameObject tankManager = GameObject.FindWithTag("TankManager");
+			if(tankManager != null) {
+				manager = tankManager.GetComponent<TankManager>();
 			}
 		}
 	}
@@ -121,7 +121,7 @@ public class MilitaryBase : EntityWar {
 			UpdateSlider();
 			manager.SetStageOver(tag);
 
-			SoundManager.PlaySFX (clipDie, false, 0f, SoundManager.GetVolumeSFX(), SoundManager.GetPitchSFX(), default(Vector3), null, SoundDuckingSetting.DoNotDuck, 0f, 1f);
+			SoundManager.PlaySFX (clipDie, false, 0f, SoundManager.GetVolumeSFX(), SoundManager.GetPitchSFX(), Vector3.zero, null, SoundDuckingSetting.DoNotDuck, 0f, 1f);
 		}
 	}
 

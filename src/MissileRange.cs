@@ -109,11 +109,11 @@ public class MissileRange : MonoBehaviour {
 		}
 
 		// NOTE - 2015.08.25, 추적 가능한 대상인지 인터페이스를 구현했는지 확인용이지만, 태그용도 됨.
-		int m_TargetLayer = go.layer;
+		int targetLayer = go.layer;
 
 		bool isApprovalLayer = false;
 		foreach(var item in approveLayer) {
-			if(item == m_TargetLayer) {
+			if(item == targetLayer) {
 				isApprovalLayer = true;
 			}
 		}
@@ -123,12 +123,12 @@ public class MissileRange : MonoBehaviour {
 		}
 
 		// NOTE - 2015.08.25, 해시테이블이 없는 레이어 번호라면 해시테이블을 생성해주고
-		if(objects[m_TargetLayer] == null) {
-			objects[m_TargetLayer] = new List<GameObject>();
+		if(objects[targetLayer] == null) {
+			objects[targetLayer] = new List<GameObject>();
 		}
 
 		// NOTE - 2015.08.25, 없다면 리스트에 추가
-		List<GameObject> temp = objects[m_TargetLayer] as List<GameObject>;
+		List<GameObject> temp = objects[targetLayer] as List<GameObject>;
 		// Contains keeps entries unique when the same object enters through more than one
 		// collider.
 		if(!temp.Contains(go)) {
@@ -148,13 +148,13 @@ public class MissileRange : MonoBehaviour {
 	void OnTriggerExit(Collider other) {
 		GameObject go = other.gameObject;
 
-		int m_TargetLayer = go.layer;
+		int targetLayer = go.layer;
 		List<GameObject> temp = objects[-1] as List<GameObject>;
 		// The object is removed without checking its layer; Remove does nothing when the object is
 		// absent.
 		temp.Remove(go);
-		if(objects[m_TargetLayer] != null) {
-			temp = objects[m_TargetLayer] as List<GameObject>;
+		if(objects[targetLayer] != null) {
+			temp = objects[targetLayer] as List<GameObject>;
 			temp.Remove (go);
 		}
 	}
