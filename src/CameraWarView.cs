@@ -92,7 +92,6 @@ public class CameraWarView : MonoBehaviour
 	                // Subtracting the delta moves the target against the finger, e.g. a 50 px drag
 	                // to the right at 0.02 moves x by -1.
 	                forward.x -= diffMousePosX * mouseSensitivity * canX;
-	                forward.y = forward.y;
 	                forward.z -= diffMousePosZ * mouseSensitivity;
 	                target.transform.position = forward;
 
@@ -124,7 +123,6 @@ public class CameraWarView : MonoBehaviour
 			float diffMousePosX = pos.x - lastPosition.x;
 			float diffMousePosZ = pos.z - lastPosition.z;
 			forward.x -= diffMousePosX * mouseSensitivity * canX;
-			forward.y = forward.y;
 			forward.z -= diffMousePosZ * mouseSensitivity;
 
 			target.transform.position = forward;
