@@ -168,13 +168,13 @@ namespace GameServerStub
 				case "StageInfo":
 					return Ok("actid", a.lastAct, "stageid", a.lastStage, "difficulty", a.lastDifficulty, "clearcount", a.clears);
 				case "TanksInfo":
-					return Tanks(a, "success");
+					return Tanks(a);
 				case "TankLevelUp":
 					if (type < 0 || type >= TankNames.Length) return Reply("badrequest");
 					if (a.tanks[type] >= MaxTankLevel) return Reply("maxlevel");
 					if (!Spend(a, TankGold * (a.tanks[type] + 1))) return Reply("nomoney");
 					a.tanks[type]++;
-					return Tanks(a, "success");
+					return Tanks(a);
 				case "GameStart":
 					if (Int(f, "actid") < 0 || Int(f, "stageid") < 0) return Reply("badrequest");
 					if (a.energy <= 0) return Reply("energylack", "currenergy", a.energy, "timeenergy", TimeEnergy(a, now));
@@ -271,9 +271,9 @@ namespace GameServerStub
 			return Ok("type", type, "level", levels[type], names[type], levels[type], "money", a.gold);
 		}
 
-		static Dictionary<string, object> Tanks(Account a, string result)
+		static Dictionary<string, object> Tanks(Account a)
 		{
-			var d = Reply(result, "money", a.gold);
+			var d = Ok("money", a.gold);
 			for (int i = 0; i < TankNames.Length; i++) d[TankNames[i]] = a.tanks[i].ToString(CultureInfo.InvariantCulture);
 			return d;
 		}
